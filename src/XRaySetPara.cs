@@ -1,0 +1,8 @@
+namespace XRayModulePro
+{
+    public class XRaySetPara
+    {
+        public double Voltage;
+        public double Current;
+    }
+}
