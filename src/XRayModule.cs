@@ -45,7 +45,6 @@ namespace XRayModulePro
 
         public double GetTimeXRayOn()
         {
-            XRaySetPara param = XRayCtr.Entity.GetParam();
             return XRayCtr.Entity.GetTimeXRayOn();
         }
 
