@@ -14,9 +14,8 @@ namespace XRayModulePro
 
             m_bStartInit = true;
             bool b = XRayCtr.Entity.Initiate();
-            bool b1 = true;
 
-            if (b && b1)
+            if (b)
             {
                 m_bStartInit = false;
                 return true;
