@@ -70,9 +70,9 @@ namespace XRayModulePro
         /// <summary>
         /// X光控制器模式切换
         /// </summary>
-        public bool SetXRayStatus(bool m_bXRayStatus)
+        public bool SetXRayStatus(bool bXRayStatus)
         {
-            XRayCtr.Entity.m_bXRayStatus = m_bXRayStatus;
+            XRayCtr.Entity.m_bXRayStatus = bXRayStatus;
             return true;
         }
 
